@@ -32,13 +32,9 @@ namespace MyProgress.Util
 
         public static bool Compare(DateTime dateTime1, DateTime dateTime2, DateTime dateTime3)
         {
-            // Only matches when all three dates fall in the same month and year; a range crossing
-            // a month end, such as 28/1 to 3/2, never matches.
-            bool day = (dateTime1.Day >= dateTime2.Day && dateTime1.Day <= dateTime3.Day);
-            bool month = (dateTime1.Month == dateTime2.Month && dateTime1.Month == dateTime3.Month);
-            bool year = (dateTime1.Year == dateTime2.Year && dateTime1.Year == dateTime3.Year);
-
-            return (day && month && year);
+            // Matches when dateTime1's calendar day lies from dateTime2's to dateTime3's, both
+            // included, across month and year ends; the time of day is ignored.
+            return (dateTime1.Date >= dateTime2.Date && dateTime1.Date <= dateTime3.Date);
 
         }
 
