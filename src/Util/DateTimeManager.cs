@@ -23,11 +23,11 @@ namespace MyProgress.Util
         }
 
         /// <summary>
-        /// Compares only the month number, so the same month of any year matches.
+        /// True when the value falls in the given month of the given year.
         /// </summary>
-        public static bool Compare(DateTime dateTime1, int month)
+        public static bool Compare(DateTime dateTime1, int month, int year)
         {
-            return (dateTime1.Month == month);
+            return (dateTime1.Month == month && dateTime1.Year == year);
         }
 
         public static bool Compare(DateTime dateTime1, DateTime dateTime2, DateTime dateTime3)

@@ -155,8 +155,8 @@ namespace MyProgress.View
         }
 
         /// <summary>
-        /// The months are matched by Month number alone, with no year, so when Now is February the
-        /// rows are Feb, Jan, Dec and Nov.
+        /// The months are matched by Month and Year, so when Now is February the rows are Feb and Jan
+        /// of this year and Dec and Nov of the one before.
         /// </summary>
         public Entry[] LastFourMonths()
         {
@@ -164,17 +164,17 @@ namespace MyProgress.View
 
             // AddMonths(-1) on a date that falls past the end of the shorter month clamps to that
             // month's last day, so the Month value is always the preceding month.
-            entry1.Text = DateTimeManager.Month(DateTime.Now.Month) + " (" + access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.Month)).ToString() + ")";
-            entry2.Text = DateTimeManager.Month(DateTime.Now.AddMonths(-1).Month) + " (" + access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddMonths(-1).Month)).ToString() + ")";
-            entry3.Text = DateTimeManager.Month(DateTime.Now.AddMonths(-2).Month) + " (" + access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddMonths(-2).Month)).ToString() + ")";
-            entry4.Text = DateTimeManager.Month(DateTime.Now.AddMonths(-3).Month) + " (" + access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddMonths(-3).Month)).ToString() + ")";
+            entry1.Text = DateTimeManager.Month(DateTime.Now.Month) + " (" + access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.Month, DateTime.Now.Year)).ToString() + ")";
+            entry2.Text = DateTimeManager.Month(DateTime.Now.AddMonths(-1).Month) + " (" + access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddMonths(-1).Month, DateTime.Now.AddMonths(-1).Year)).ToString() + ")";
+            entry3.Text = DateTimeManager.Month(DateTime.Now.AddMonths(-2).Month) + " (" + access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddMonths(-2).Month, DateTime.Now.AddMonths(-2).Year)).ToString() + ")";
+            entry4.Text = DateTimeManager.Month(DateTime.Now.AddMonths(-3).Month) + " (" + access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddMonths(-3).Month, DateTime.Now.AddMonths(-3).Year)).ToString() + ")";
 
             Entry[] entries = new Entry[]
             {
-                new Entry(access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.Month))) { Color = Color1 },
-                new Entry(access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddMonths(-1).Month))) { Color = Color2 },
-                new Entry(access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddMonths(-2).Month))) { Color = Color3 },
-                new Entry(access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddMonths(-3).Month))) { Color = Color4 }
+                new Entry(access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.Month, DateTime.Now.Year))) { Color = Color1 },
+                new Entry(access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddMonths(-1).Month, DateTime.Now.AddMonths(-1).Year))) { Color = Color2 },
+                new Entry(access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddMonths(-2).Month, DateTime.Now.AddMonths(-2).Year))) { Color = Color3 },
+                new Entry(access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddMonths(-3).Month, DateTime.Now.AddMonths(-3).Year))) { Color = Color4 }
             };
             return entries;
         }

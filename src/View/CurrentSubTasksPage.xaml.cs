@@ -50,10 +50,13 @@ namespace MyProgress.View
 
         /// <summary>
         /// Runs on every selection change, including the one caused when UpdateComponents reloads
-        /// the list; the cast assumes a selected card exists.
+        /// the list, which leaves no selected card to handle.
         /// </summary>
         private async void LvItems_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
+            if (!(lvItems.SelectedItem is CVCurrentSubTask))
+                return;
+
             var subtask = ((CVCurrentSubTask)lvItems.SelectedItem).SubTaskModel;
             bool answer = await DisplayAlert("Status", "Subtarefa concluída ?", "Sim", "Não");
             if (answer)

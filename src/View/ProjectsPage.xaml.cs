@@ -75,6 +75,9 @@ namespace MyProgress.View
 
         void LvItems_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
+            if (!(lvItems.SelectedItem is CVProject))
+                return;
+
             // SelectedItem holds a CVProject wrapper, so the cast takes its Project out before the
             // task page opens.
             Navigation.PushAsync(new TaskModelsPage(((CVProject)lvItems.SelectedItem).Project));

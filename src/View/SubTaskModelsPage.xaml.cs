@@ -75,6 +75,9 @@ namespace MyProgress.View
 
         async void LvItems_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
+            if (!(lvItems.SelectedItem is CVSubTaskModel))
+                return;
+
             var subtask = ((CVSubTaskModel)lvItems.SelectedItem).SubTaskModel;
 
             // True means the first button, "Adicionar a Subtarefas Atuais"; false means the

@@ -111,6 +111,9 @@ namespace MyProgress.View
         /// <param name="e"></param>
         private void LvItems_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
+            if (!(lvItems.SelectedItem is CVTaskModel))
+                return;
+
             Navigation.PushAsync(new SubTaskModelsPage
                 ((lvItems.SelectedItem as CVTaskModel).TaskModel));
         }

@@ -314,7 +314,7 @@ namespace MyProgress.Tests
 
             var now = DateTime.Now;
             var task = SeedTask(s, SeedProject(s, "Casa"), "Pintar");
-            var dates = new[] { now, now, now.AddDays(-1), now.AddDays(-3), now.AddDays(-10), now.AddDays(-20), new DateTime(now.Year, now.Month, 1), now.AddMonths(-2), now.AddMonths(-2), now.AddMonths(-2) };
+            var dates = new[] { now, now, now.AddDays(-1), now.AddDays(-3), now.AddDays(-10), now.AddDays(-20), new DateTime(now.Year, now.Month, 1), now.AddMonths(-2), now.AddMonths(-2), now.AddMonths(-2), now.AddYears(-1) };
             foreach (var date in dates)
                 s.Db.Add(new SubTaskModel { Name = "Feita", TaskModelID = task.ID, Completed = true, DateUpdate = date });
             SeedSubTask(s, task, "Aberta");
@@ -337,7 +337,7 @@ namespace MyProgress.Tests
             Assert.Equal($"{DateTimeManager.Week(now.AddDays(-15), now.AddDays(-8))} ({weeks[1]})", s.Text(page, "entry2"));
 
             s.Toolbar(2);
-            var months = Count((d, k) => d.Month == now.AddMonths(-k).Month);
+            var months = Count((d, k) => d.ToString("yyyyMM") == now.AddMonths(-k).ToString("yyyyMM"));
             Assert.Equal(months, Entries());
             Assert.Equal($"{DateTimeManager.Month(now.AddMonths(-2).Month)} ({months[2]})", s.Text(page, "entry3"));
         }

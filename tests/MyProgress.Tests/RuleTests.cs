@@ -43,8 +43,9 @@ namespace MyProgress.Tests
         {
             Assert.True(DateTimeManager.Compare(new DateTime(2026, 12, 13, 8, 0, 0), new DateTime(2026, 12, 13, 23, 0, 0)));
             Assert.False(DateTimeManager.Compare(new DateTime(2026, 12, 13), new DateTime(2025, 12, 13)));
-            Assert.True(DateTimeManager.Compare(new DateTime(2025, 12, 1), 12));
-            Assert.False(DateTimeManager.Compare(new DateTime(2026, 11, 30), 12));
+            Assert.True(DateTimeManager.Compare(new DateTime(2025, 12, 1), 12, 2025));
+            Assert.False(DateTimeManager.Compare(new DateTime(2026, 11, 30), 12, 2026));
+            Assert.False(DateTimeManager.Compare(new DateTime(2025, 12, 1), 12, 2026));
 
             var monthEnd = (from: new DateTime(2026, 11, 28, 12, 0, 0), to: new DateTime(2026, 12, 5, 12, 0, 0));
             var yearEnd = (from: new DateTime(2026, 12, 29), to: new DateTime(2027, 1, 4));
