@@ -47,11 +47,11 @@ namespace MyProgress.View
                 // TypeItem and IdItem are whatever the last "TypeItem" or "AnnotationItem" message
                 // set; both pages write the same fields, so the button acts on the most recent
                 // sender. Any other value does nothing.
-                if (TypeItem == 1)
+                if (TypeItem == EItemType.Project)
                     PopupNavigation.Instance.PushAsync(new AddProjectView(), true);
                 else if (TypeItem == 2)
                     PopupNavigation.Instance.PushAsync(new AddTaskModelView(IdItem), true);
-                else if (TypeItem == 3)
+                else if (TypeItem == EItemType.SubTask)
                     PopupNavigation.Instance.PushAsync(new AddSubTaskModelView(IdItem), true);
             };
 
@@ -72,7 +72,7 @@ namespace MyProgress.View
             {
                 if (TypeItem == 1)
                     PopupNavigation.Instance.PushAsync(new AddAnnotationView(), true);
-                else if (TypeItem == 2)
+                else if (TypeItem == (int)MessageType.AnnotationNotSave)
                 {
                     // Saving is left to whichever subscriber handles "SaveAnnotation"; the menu
                     // only sends the signal.
