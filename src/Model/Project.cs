@@ -37,8 +37,7 @@ namespace MyProgress.Model
                 }
             }
             //Generate a value of percentual value(0..100)
-            double valuePorcentual = taskModels.Count == 0 || totalSubTaskModels == 0 ? 0 : Convert.ToDouble(Convert.ToDouble(totalSubTaskModelsCompleted) / Convert.ToDouble(totalSubTaskModels)) * 100;
-            return valuePorcentual;
+            return taskModels.Count == 0 || totalSubTaskModels == 0 ? 0 : Convert.ToDouble(totalSubTaskModelsCompleted) / Convert.ToDouble(totalSubTaskModels) * 100;
         }
 
         public List<TaskModel> GetTaskModels()
@@ -46,8 +45,7 @@ namespace MyProgress.Model
             Access access = new Access();
             // Loads every task row and filters in memory, and each task then loads its own
             // subtasks.
-            var result = access.Select<TaskModel>().Where(a => a.ProjectID == ID).ToList();
-            return result;
+            return access.Select<TaskModel>().Where(a => a.ProjectID == ID).ToList();
         }
     }
 }

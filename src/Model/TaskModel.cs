@@ -24,20 +24,14 @@ namespace MyProgress.Model
         public double Calculate()
         {
             var subtasks = GetSubTaskModels();
-            double porcent = 0.0;
 
             // A task with no subtasks counts as 0, which also avoids dividing by zero.
             if (subtasks.Count == 0)
-                return porcent;
+                return 0.0;
 
-            porcent =
-                (
-                Convert.ToDouble(
+            return
                 Convert.ToDouble(subtasks.Count(a => a.Completed))
-                / Convert.ToDouble(subtasks.Count))
-                ) * 100;
-
-            return porcent;
+                / Convert.ToDouble(subtasks.Count) * 100;
         }
 
         /// <summary>

@@ -77,7 +77,7 @@ namespace MyProgress.View
             if (!(lvItems.SelectedItem is CVAnnotation))
                 return;
 
-            Navigation.PushAsync((new EditorAnnotationPage((lvItems.SelectedItem as CVAnnotation).Annotation)));
+            Navigation.PushAsync(new EditorAnnotationPage((lvItems.SelectedItem as CVAnnotation).Annotation));
         }
 
         public void Load()

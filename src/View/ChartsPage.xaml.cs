@@ -123,14 +123,13 @@ namespace MyProgress.View
 
             // A DonutChart draws each slice in proportion to its value, so a day with zero
             // completions still has a legend row but no visible slice.
-            Entry[] entries = new Entry[]
+            return new Entry[]
             {
                 new Entry(access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now))) { Color = Color1 },
                 new Entry(access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddDays(-1)))) { Color = Color2 },
                 new Entry(access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddDays(-2)))) { Color = Color3  },
                 new Entry(access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddDays(-3)))) { Color = Color4 }
             };
-            return entries;
         }
 
         public Entry[] LastFourWeeks()
@@ -144,14 +143,13 @@ namespace MyProgress.View
             entry3.Text = DateTimeManager.Week(DateTime.Now.AddDays(-23), DateTime.Now.AddDays(-16)) + " (" + access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddDays(-23), DateTime.Now.AddDays(-16))).ToString() + ")";
             entry4.Text = DateTimeManager.Week(DateTime.Now.AddDays(-31), DateTime.Now.AddDays(-24)) + " (" + access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddDays(-31), DateTime.Now.AddDays(-24))).ToString() + ")";
 
-            Entry[] entries = new Entry[]
+            return new Entry[]
             {
                 new Entry(access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddDays(-7), DateTime.Now))) { Color = Color1 },
                 new Entry(access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddDays(-15), DateTime.Now.AddDays(-8)))) { Color = Color2 },
                 new Entry(access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddDays(-23), DateTime.Now.AddDays(-16)))) { Color = Color3 },
                 new Entry(access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddDays(-31), DateTime.Now.AddDays(-24)))) { Color = Color4 }
             };
-            return entries;
         }
 
         /// <summary>
@@ -169,14 +167,13 @@ namespace MyProgress.View
             entry3.Text = DateTimeManager.Month(DateTime.Now.AddMonths(-2).Month) + " (" + access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddMonths(-2).Month, DateTime.Now.AddMonths(-2).Year)).ToString() + ")";
             entry4.Text = DateTimeManager.Month(DateTime.Now.AddMonths(-3).Month) + " (" + access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddMonths(-3).Month, DateTime.Now.AddMonths(-3).Year)).ToString() + ")";
 
-            Entry[] entries = new Entry[]
+            return new Entry[]
             {
                 new Entry(access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.Month, DateTime.Now.Year))) { Color = Color1 },
                 new Entry(access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddMonths(-1).Month, DateTime.Now.AddMonths(-1).Year))) { Color = Color2 },
                 new Entry(access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddMonths(-2).Month, DateTime.Now.AddMonths(-2).Year))) { Color = Color3 },
                 new Entry(access.Select<Model.SubTaskModel>().Count(a => a.Completed && DateTimeManager.Compare(a.DateUpdate, DateTime.Now.AddMonths(-3).Month, DateTime.Now.AddMonths(-3).Year))) { Color = Color4 }
             };
-            return entries;
         }
     }
 }

@@ -44,8 +44,7 @@ namespace MyProgress.View
         private void LvItems_Refreshing(object sender, EventArgs e)
         {
             Load();
-            var lv = (ListView)sender;
-            lv.IsRefreshing = false;
+            ((ListView)sender).IsRefreshing = false;
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace MyProgress.View
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class EditorAnnotationPage : ContentPage
     {
-        private Annotation Annotation = new Annotation();
+        private Annotation Annotation;
 
         public EditorAnnotationPage(Annotation annotation)
         {

@@ -17,7 +17,7 @@ namespace MyProgress.View
         public int TypeItem;
         public int IdItem;
         public Object Value;
-        public ToolbarItem tool2 = new ToolbarItem();
+        public ToolbarItem tool2;
         public Access access;
         /// <summary>
         /// Side menu that swaps the detail area between project, current-subtask, note and

@@ -20,7 +20,7 @@ namespace MyProgress.Model.CardViewModel
             this.SubTaskModel = subtask;
             // Shows the project in brackets, e.g. "Draft (Thesis)".
             Name = $"{subtask.Name} ({nameProject})";
-            Status = $"Em andamento";
+            Status = "Em andamento";
             Color = Color.OrangeRed;
         }
     }

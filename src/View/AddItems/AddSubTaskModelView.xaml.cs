@@ -11,7 +11,7 @@ namespace MyProgress.View.AddItems
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class AddSubTaskModelView : Rg.Plugins.Popup.Pages.PopupPage
 	{
-		public int IdTaskModel = new int();
+		public int IdTaskModel;
 		public AddSubTaskModelView(int idTaskModel)
 		{
 			InitializeComponent();
