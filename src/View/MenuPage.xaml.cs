@@ -17,7 +17,7 @@ namespace MyProgress.View
         public int TypeItem;
         public int IdItem;
         public Object Value;
-        public ToolbarItem tool2;
+        public ToolbarItem toolAnnotations;
         public Access access;
         /// <summary>
         /// Side menu that swaps the detail area between project, current-subtask, note and
@@ -35,14 +35,14 @@ namespace MyProgress.View
             this.labelNumSubTaskModel.Text = "Subtarefas: " + ((access.Select<SubTaskModel>().Where(a => a.Completed == true)).Count() + "/" + access.Select<SubTaskModel>().Count);
             // The projects page is built once and reused, so returning to it keeps its navigation
             // stack and toolbar button.
-            NavigationPage nav = new NavigationPage(new ProjectsPage());
-            ToolbarItem tool = new ToolbarItem();
-            nav.ToolbarItems.Add(tool);
+            NavigationPage navProjects = new NavigationPage(new ProjectsPage());
+            ToolbarItem toolProjects = new ToolbarItem();
+            navProjects.ToolbarItems.Add(toolProjects);
 
-            this.Detail = nav;
+            this.Detail = navProjects;
 
-            tool.Text = "ADD";
-            tool.Clicked += (object a, EventArgs b) =>
+            toolProjects.Text = "ADD";
+            toolProjects.Clicked += (object a, EventArgs b) =>
             {
                 // TypeItem and IdItem are whatever the last "TypeItem" or "AnnotationItem" message
                 // set; both pages write the same fields, so the button acts on the most recent
@@ -58,17 +58,17 @@ namespace MyProgress.View
 
             this.btnMyProjects.Clicked += (object a, EventArgs b) =>
             {
-                this.Detail = nav;
+                this.Detail = navProjects;
                 this.IsPresented = false;
             };
 
             // The notes page is also built once; its button switches between ADD and SALVAR by the
             // message it receives.
-            NavigationPage nav2 = new NavigationPage(new AnnotationsPage() { Title = "Minha anotações" });
-            tool2 = new ToolbarItem();
-            nav2.ToolbarItems.Add(tool2);
-            tool2.Text = "ADD";
-            tool2.Clicked += (object a, EventArgs b) =>
+            NavigationPage navAnnotations = new NavigationPage(new AnnotationsPage() { Title = "Minha anotações" });
+            toolAnnotations = new ToolbarItem();
+            navAnnotations.ToolbarItems.Add(toolAnnotations);
+            toolAnnotations.Text = "ADD";
+            toolAnnotations.Clicked += (object a, EventArgs b) =>
             {
                 if (TypeItem == 1)
                     PopupNavigation.Instance.PushAsync(new AddAnnotationView(), true);
@@ -81,7 +81,7 @@ namespace MyProgress.View
             };
             this.btnMyAnnotations.Clicked += (object a, EventArgs b) =>
             {
-                this.Detail = nav2;
+                this.Detail = navAnnotations;
                 this.IsPresented = false;
             };
             this.btnMyCurrentsSubTasks.Clicked += (object a, EventArgs b) =>
@@ -118,8 +118,8 @@ namespace MyProgress.View
 
             MessagingCenter.Subscribe<Message>(this, "AnnotationItem", (sender) =>
             {
-                if (sender.TypeItem == 1) tool2.Text = "ADD";
-                else tool2.Text = "SALVAR";
+                if (sender.TypeItem == 1) toolAnnotations.Text = "ADD";
+                else toolAnnotations.Text = "SALVAR";
 
                 this.TypeItem = sender.TypeItem;
                 this.IdItem = sender.IdItem;

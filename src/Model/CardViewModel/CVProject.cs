@@ -65,19 +65,19 @@ namespace MyProgress.Model.CardViewModel
                     .Where(a => a.ProjectID == this.Project.ID)
                     .ToList();
 
-                foreach (var item in tasks)
+                foreach (var task in tasks)
                 {
                     var subtasks =
                         dal.Select<SubTaskModel>()
-                        .Where(a => a.TaskModelID == item.ID)
+                        .Where(a => a.TaskModelID == task.ID)
                         .ToList();
 
-                    foreach (var item2 in subtasks)
+                    foreach (var subtask in subtasks)
                     {
-                        dal.Delete(item2);
+                        dal.Delete(subtask);
                     }
 
-                    dal.Delete(item);
+                    dal.Delete(task);
                 }
 
                 dal.Delete(this.Project);

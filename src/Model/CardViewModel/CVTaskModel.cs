@@ -59,10 +59,10 @@ namespace MyProgress.Model.CardViewModel
             if (answer)
             {
                 var dal = new Access();
-                var tasks = dal.Select<SubTaskModel>().Where(a => a.TaskModelID == TaskModel.ID).ToList();
+                var subtasks = dal.Select<SubTaskModel>().Where(a => a.TaskModelID == TaskModel.ID).ToList();
 
-                foreach (var task in tasks)
-                    dal.Delete(task);
+                foreach (var subtask in subtasks)
+                    dal.Delete(subtask);
 
                 dal.Delete(this.TaskModel);
                 MessagingCenter.Send("", "Loading");
